@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component; it has no behaviour of its own.
+/// </summary>
+public class MyAudio : MonoBehaviour {
+	void Start () {
+	}
+	void Update () {
+	}
+}

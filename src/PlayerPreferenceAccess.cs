@@ -1,0 +1,92 @@
+using System;
+
+public interface IPlayerPreferenceArrayBool
+{
+    event Action <int, bool> onchange;
+
+    void addOnChange(Action a);
+
+    bool this[int index]
+    {
+        get;
+        set;
+    }
+}
+
+public interface IPlayerPreferenceArrayInt
+{
+    event Action <int, int> onchange;
+
+    void addOnChange(Action a);
+
+    int this[int index]
+    {
+        get;
+        set;
+    }
+}
+
+public interface IPlayerPreferenceArray2DBool
+{
+    event Action <int, int, bool> onchange;
+
+    void addOnChange(Action a);
+
+    bool this[int index1, int index2]
+    {
+        get;
+        set;
+    }
+}
+
+public interface IPlayerPreferenceArray2DInt
+{
+    event Action <int, int, int> onchange;
+
+    void addOnChange(Action a);
+
+    int this[int index1, int index2]
+    {
+        get;
+        set;
+    }
+}
+
+public interface IPlayerPreferenceArray3DBool
+{
+    event Action <int, int, int, bool> onchange;
+
+    void addOnChange(Action a);
+
+    bool this[int index1, int index2, int index3]
+    {
+        get;
+        set;
+    }
+}
+
+public interface IPlayerPreferenceArray3DInt
+{
+    event Action <int, int, int, int> onchange;
+
+    void addOnChange(Action a);
+
+    int this[int index1, int index2, int index3]
+    {
+        get;
+        set;
+    }
+}
+
+public interface IPlayerPreferenceArrayDateTime
+{
+    event Action <int, DateTime> onchange;
+
+    void addOnChange(Action a);
+
+    DateTime this[int index]
+    {
+        get;
+        set;
+    }
+}

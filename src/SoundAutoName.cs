@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SoundAutoName : MonoBehaviour {
+
+	void Start () {
+        AudioSource a = SuckLess.Get<AudioSource>(gameObject);
+        gameObject.name = a.name;
+	}
+}
