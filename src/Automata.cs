@@ -287,7 +287,7 @@ public class Automata : MonoBehaviour
 		isSwitchingMusic = false;
 	}
 	
-	public void StopMusic(int musicID, bool instantStop)
+	public void StopMusic(int musicID, bool instantStop = false)
 	{
 		RefAudioClip music = null;
 		

@@ -258,7 +258,7 @@ public class MyEventHandler : AndroidPlugin.EventHandler
                                                 PluginProps.InAppType.InAppBuyed :
                                                 data.purchaseState == "2" ?
                                                 PluginProps.InAppType.InAppRefound :
-                                                PluginProps.InAppType.InAppError);
+                                                PluginProps.InAppType.InAppFailed);
 
         bool purchased = transType == PluginProps.InAppType.InAppBuyed;
 

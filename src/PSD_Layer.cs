@@ -283,9 +283,9 @@ public class PSD_Layer : MonoBehaviour {
 
 
 		if (is_label) {
-			PSD_Text tt = gameObject.GetComponent<PSD_Text> ();
+			Text tt = gameObject.GetComponent<Text> ();
 			if (tt == null) {
-				tt = gameObject.Add<PSD_Text> ();
+				tt = gameObject.Add<Text> ();
 			}
 			// Labels keep their size in PSD_Text instead of the widget.
 			tt.size = new Vector2 (w * rW, h * rH);

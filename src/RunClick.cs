@@ -37,7 +37,7 @@ public class RunClick : MonoBehaviour {
 		if(Run == null) return;
 		ButtonSprite button = this.gameObject.GetComponent<ButtonSprite>();
 		// A disabled ButtonSprite swallows the click: no handler, sound or tracking event.
-		if(button != null && button.state == ButtonSprite.SPRITE_STATE.DISABLED)
+		if(button != null && button.state == 2)
 		{
 			return;
 		}

@@ -65,7 +65,7 @@ public class VisualAchievement : MonoBehaviour {
 
     void AcquirePercent() {
         if (percent == null)
-            percent = Memory.Get<int>("achiev_" + index, 0);
+            percent = Memory.Get("achiev_" + index, 0);
     }
 
 	void Start () {

@@ -73,4 +73,23 @@ namespace PluginProps {
 		InAppBuyed = 6, // 서버에서 검증완료 후 구매완료
 		InAppRefound = 7,
 	}
+
+	[System.Serializable]
+	public class Achievement {
+		public string idIOS;
+		public string idAndroid;
+	}
+
+	[System.Serializable]
+	public class Leaderboard {
+		public string idIOS;
+		public string idAndroid;
+	}
+
+	[System.Serializable]
+	public class InApp {
+		public string identifier;
+		public string price;
+		public bool consumable;
+	}
 }

@@ -1,0 +1,30 @@
+// Stand-in for NGUI: UILabel, a widget showing text in a bitmap font, and UIFont.
+using UnityEngine;
+
+public class UIFont : MonoBehaviour {
+}
+
+public class UILabel : UIWidget {
+
+	string mText = "";
+	UIFont mFont;
+	Color mEffectColor = Color.black;
+
+	public string text {
+		get { return mText; }
+		set { mText = value ?? ""; }
+	}
+
+	public UIFont bitmapFont {
+		get { return mFont; }
+		set { mFont = value; }
+	}
+
+	/// <summary>
+	/// Colour of the shadow or outline.
+	/// </summary>
+	public Color effectColor {
+		get { return mEffectColor; }
+		set { mEffectColor = value; }
+	}
+}

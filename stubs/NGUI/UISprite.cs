@@ -1,0 +1,18 @@
+// Stand-in for NGUI: UISprite, a widget showing one named sprite of an atlas.
+using UnityEngine;
+
+public class UISprite : UIBasicSprite {
+
+	UIAtlas mAtlas;
+	string mSpriteName;
+
+	public UIAtlas atlas {
+		get { return mAtlas; }
+		set { mAtlas = value; }
+	}
+
+	public string spriteName {
+		get { return mSpriteName; }
+		set { mSpriteName = value; }
+	}
+}
