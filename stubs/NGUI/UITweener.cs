@@ -59,9 +59,7 @@ public abstract class UITweener : MonoBehaviour {
 		mFactor += (int)mDirection * step;
 
 		if (style == Style.Loop) {
-			if (mFactor > 1f) {
-				mFactor -= Mathf.Floor (mFactor);
-			} else if (mFactor < 0f) {
+			if (mFactor > 1f || mFactor < 0f) {
 				mFactor -= Mathf.Floor (mFactor);
 			}
 		} else if (style == Style.PingPong) {

@@ -44,6 +44,8 @@ namespace UnityEngine {
 				if (!c.destroyed && c.go.activeInHierarchy) Awaken(c);
 			}
 			buildList.Clear();
+			// Objects destroyed while the scene wakes are gone before its first frame (they get no Start).
+			DestroyPending();
 		}
 
 		public static void Frame() {
@@ -76,11 +78,7 @@ namespace UnityEngine {
 			}
 			endOfFrame = false;
 			coroutines.RemoveAll(co => co.done);
-			while (destroyLater.Count > 0) {
-				Object[] dead = destroyLater.ToArray();
-				destroyLater.Clear();
-				foreach (Object o in dead) DestroyNow(o);
-			}
+			DestroyPending();
 			keys.Clear();
 			if (levelToLoad != null) {
 				string level = levelToLoad;
@@ -89,6 +87,14 @@ namespace UnityEngine {
 					if (!root.keepOnLoad) DestroyNow(root);
 				}
 				LoadScene(level);
+			}
+		}
+
+		static void DestroyPending() {
+			while (destroyLater.Count > 0) {
+				Object[] dead = destroyLater.ToArray();
+				destroyLater.Clear();
+				foreach (Object o in dead) DestroyNow(o);
 			}
 		}
 
