@@ -57,7 +57,7 @@ namespace UnityEngine {
 				if (c is MonoBehaviour) list.Add((MonoBehaviour)c);
 			}
 			foreach (MonoBehaviour b in list) {
-				if (b.running && !b.destroyed && !b.started) {
+				if (b.running && !b.destroyed && !b.started && !Doomed(b)) {
 					b.started = true;
 					IEnumerator routine = Call(b, "Start") as IEnumerator;
 					if (routine != null) b.StartCoroutine(routine);
@@ -100,8 +100,18 @@ namespace UnityEngine {
 
 		static void Each(List<MonoBehaviour> list, string method) {
 			foreach (MonoBehaviour b in list) {
-				if (b.running && b.started && !b.destroyed) Call(b, method);
+				if (b.running && b.started && !b.destroyed && !Doomed(b)) Call(b, method);
 			}
+		}
+
+		// A component whose destruction is pending (asked for between frames, by a tap) is as good as gone.
+		static bool Doomed(Component c) {
+			if (destroyLater.Count == 0) return false;
+			if (destroyLater.Contains(c)) return true;
+			for (Transform t = c.go.transform; t != null; t = t.parent) {
+				if (destroyLater.Contains(t.go)) return true;
+			}
+			return false;
 		}
 
 		public static void Wait(float seconds) {
