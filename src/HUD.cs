@@ -313,7 +313,7 @@ public class HUD : Stage {
 		if(lbl_help_quantity == null) {
 			lbl_help_quantity = SuckLess.Find<UILabel>(this, "LBL Help Quantity");
 		}
-		lbl_help_quantity.text = ""+helpers;
+		lbl_help_quantity.text = ""+helpers.Value;
 		
 		
 		var r = RemainingTime();
