@@ -204,9 +204,16 @@ static class Commands
 
 		List<string> music = new List<string>();
 		List<string> sounds = new List<string>();
+		// A track fading out is on its way to silence: it no longer counts as playing.
+		List<AudioSource> fading = new List<AudioSource>();
+		if (SoundEventManager.I != null) {
+			foreach (SoundEventManager.SoundCfg c in SoundEventManager.I.clips) {
+				if (c.fade != 0) fading.Add(c.source);
+			}
+		}
 		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(AudioSource))) {
 			AudioSource s = (AudioSource)o;
-			if (!s.isPlaying || s.clip == null) continue;
+			if (!s.isPlaying || s.clip == null || fading.Contains(s)) continue;
 			(s.loop ? music : sounds).Add(s.clip.name);
 		}
 		Console.WriteLine("music: " + (music.Count > 0 ? string.Join(", ", music) : "none"));
