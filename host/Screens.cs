@@ -419,9 +419,9 @@ static class Screens
 	/// grandparent); Yes and No are BTN_popupUnityAds.
 	/// </summary>
 	static void VideoOffer(GameObject p) {
-		GameObject offer = B.Obj(p, "Video Offer", 0, -700);
+		GameObject offer = B.Obj(p, "Video Offer", 0, -800);
 		TweenPosition tp = offer.AddComponent<TweenPosition>();
-		tp.from = new Vector3(0, -700, 0);
+		tp.from = new Vector3(0, -800, 0);
 		tp.to = new Vector3(0, 0, 0);
 		tp.duration = 0.5f;
 		tp.enabled = false;
