@@ -185,7 +185,22 @@ static class Commands
 					UIWidget hand = tuto.pointer.GetComponent<UIWidget>();
 					if (hand != null && hand.alpha > 0) Console.WriteLine("  tutorial hand points at: " + Path(tuto.toFind));
 				}
+				// The HUD's marks: a found one by its colour, one still to find as "o".
+				if (go.name == "Marks" && go.activeInHierarchy && go.transform.childCount > 0) {
+					List<string> marks = new List<string>();
+					for (int i = 0; go.transform.Find("M" + i) != null; i++) {
+						UISprite f = Find<UISprite>(go, "F" + i), m = Find<UISprite>(go, "M" + i);
+						if (f != null && f.gameObject.activeInHierarchy && f.alpha > 0) marks.Add(f.spriteName.Replace("ingame_spot_", "").Replace("_on", ""));
+						else if (m != null && m.gameObject.activeInHierarchy && m.alpha > 0) marks.Add("o");
+					}
+					Console.WriteLine("  marks: " + (marks.Count > 0 ? string.Join(", ", marks) : "none"));
+				}
 				if (!go.activeInHierarchy || !go.name.StartsWith("Picture ")) continue;
+				UIPanel pp = go.GetComponent<UIPanel>();
+				if (pp != null && pp.alpha <= 0) {
+					Console.WriteLine("  " + go.name + " hidden");
+					continue;
+				}
 				List<string> drawn = new List<string>();
 				foreach (GameObject spot in Below(go)) {
 					UIWidget w = spot.GetComponent<UIWidget>();
@@ -193,6 +208,11 @@ static class Commands
 				}
 				Console.WriteLine("  " + go.name + " draws: " + (drawn.Count > 0 ? string.Join(", ", drawn) : "no spot"));
 			}
+		}
+		// The marker that says a picture of the shop is affordable.
+		GameObject marker = a.shopIndice != null ? a.shopIndice.gameObject : null;
+		if (marker != null && marker.activeInHierarchy && a.shopIndice.alpha > 0 && shown.Exists(x => Below(x).Contains(marker))) {
+			Console.WriteLine("  shop marker shown");
 		}
 
 		List<string> buttons = new List<string>();
@@ -226,6 +246,8 @@ static class Commands
 	/// </summary>
 	static string Look(ButtonSprite b) {
 		if (b == null || b.ws == null) return "";
+		// State -1 draws none of its sprites (Home's two service buttons swap this way).
+		if (b.state < 0) return " (hidden)";
 		if (b.state == 1) return " (pressed)";
 		if (b.state == 2) return " (inactive)";
 		if (b.ws.Length < 4) return "";

@@ -4,7 +4,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-static class Scenes
+public static class Scenes
 {
 	// Layers: those the code names (Home 10, Quit 14, Shop 19), the others free.
 	public const int L_INGAME = 8, L_HUD = 9, L_HOME = 10, L_GJ_CLASSIC = 11, L_GJ_HARDSPOT = 12,

@@ -34,7 +34,6 @@ public class Music : MonoBehaviour {
 		instance = this;
 		DontDestroyOnLoad (this);
 
-		AudioPlayerEx.MusicEnabled = true;
 		AudioPlayerEx.Initialize(this.gameObject);
 		
 		music_menu = Musics.music_menu;
