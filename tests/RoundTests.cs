@@ -18,14 +18,7 @@ public class RoundTests
 		readonly StringBuilder err = new StringBuilder();
 
 		public Live(Start s, string scene) {
-			var info = new ProcessStartInfo("dotnet") {
-				RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
-				UseShellExecute = false, WorkingDirectory = Path.GetDirectoryName(s.Prefs),
-			};
-			info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "host.dll"));
-			info.ArgumentList.Add(scene);
-			info.Environment["GAME_PREFS"] = s.Prefs;
-			p = Process.Start(info);
+			p = s.Launch(scene);
 			p.ErrorDataReceived += (o, e) => { lock (err) err.AppendLine(e.Data); };
 			p.BeginErrorReadLine();
 		}

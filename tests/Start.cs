@@ -18,9 +18,9 @@ public sealed class Start
 	}
 
 	/// <summary>
-	/// One run of the program: SCENE and the commands (one a line); env adds settings.
+	/// The program started on SCENE (with COMPONENT names after it); env adds settings.
 	/// </summary>
-	public string Run(string commands, string scene = "Menu", params string[] env) {
+	public Process Launch(string scene, params string[] env) {
 		var info = new ProcessStartInfo("dotnet") {
 			RedirectStandardInput = true,
 			RedirectStandardOutput = true,
@@ -32,7 +32,14 @@ public sealed class Start
 		foreach (string a in scene.Split(' ')) info.ArgumentList.Add(a);
 		info.Environment["GAME_PREFS"] = Prefs;
 		for (int i = 0; i + 1 < env.Length; i += 2) info.Environment[env[i]] = env[i + 1];
-		using (Process p = Process.Start(info)) {
+		return Process.Start(info);
+	}
+
+	/// <summary>
+	/// One run of the program: SCENE and the commands (one a line); env adds settings.
+	/// </summary>
+	public string Run(string commands, string scene = "Menu", params string[] env) {
+		using (Process p = Launch(scene, env)) {
 			var err = p.StandardError.ReadToEndAsync();
 			p.StandardInput.Write(commands.Replace("; ", "\n") + "\nquit\n");
 			p.StandardInput.Close();
