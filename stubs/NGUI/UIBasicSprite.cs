@@ -19,34 +19,16 @@ public abstract class UIBasicSprite : UIWidget {
 		Radial360,
 	}
 
-	Type mType = Type.Simple;
-	FillDirection mFillDirection = FillDirection.Radial360;
-	float mFillAmount = 1f;
-	bool mInvert = false;
-
-	public Type type {
-		get { return mType; }
-		set { mType = value; }
-	}
-
-	public FillDirection fillDirection {
-		get { return mFillDirection; }
-		set { mFillDirection = value; }
-	}
+	public Type type = Type.Simple;
+	public FillDirection fillDirection = FillDirection.Radial360;
 
 	/// <summary>
-	/// Part of a Filled sprite that is drawn, kept within 0..1.
+	/// Part of a Filled sprite that is drawn, 0..1.
 	/// </summary>
-	public float fillAmount {
-		get { return mFillAmount; }
-		set { mFillAmount = Mathf.Clamp01 (value); }
-	}
+	public float fillAmount = 1f;
 
 	/// <summary>
 	/// Fill from the other end.
 	/// </summary>
-	public bool invert {
-		get { return mInvert; }
-		set { mInvert = value; }
-	}
+	public bool invert = false;
 }

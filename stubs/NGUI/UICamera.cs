@@ -50,19 +50,9 @@ public class UICamera : MonoBehaviour {
 	{
 		if (!CanReach (go)) return false;
 
-		Notify (go, "OnPress", true);
-		Notify (go, "OnPress", false);
-		Notify (go, "OnClick", null);
+		go.SendMessage ("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage ("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage ("OnClick", SendMessageOptions.DontRequireReceiver);
 		return true;
-	}
-
-	static void Notify (GameObject go, string funcName, object obj)
-	{
-		if (go == null || !go.activeInHierarchy) return;
-		if (obj == null) {
-			go.SendMessage (funcName, SendMessageOptions.DontRequireReceiver);
-		} else {
-			go.SendMessage (funcName, obj, SendMessageOptions.DontRequireReceiver);
-		}
 	}
 }

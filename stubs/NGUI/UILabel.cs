@@ -7,24 +7,16 @@ public class UIFont : MonoBehaviour {
 public class UILabel : UIWidget {
 
 	string mText = "";
-	UIFont mFont;
-	Color mEffectColor = Color.black;
 
 	public string text {
 		get { return mText; }
 		set { mText = value ?? ""; }
 	}
 
-	public UIFont bitmapFont {
-		get { return mFont; }
-		set { mFont = value; }
-	}
+	public UIFont bitmapFont;
 
 	/// <summary>
 	/// Colour of the shadow or outline.
 	/// </summary>
-	public Color effectColor {
-		get { return mEffectColor; }
-		set { mEffectColor = value; }
-	}
+	public Color effectColor = Color.black;
 }

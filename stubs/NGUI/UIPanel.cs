@@ -4,7 +4,6 @@ using UnityEngine;
 public class UIPanel : MonoBehaviour {
 
 	float mAlpha = 1f;
-	Vector4 mClipRange = new Vector4 (0f, 0f, 300f, 200f);
 
 	/// <summary>
 	/// Multiplies the alpha of every widget below; kept within 0..1.
@@ -17,8 +16,5 @@ public class UIPanel : MonoBehaviour {
 	/// <summary>
 	/// Clip rectangle as (centre x, centre y, width, height).
 	/// </summary>
-	public Vector4 baseClipRegion {
-		get { return mClipRange; }
-		set { mClipRange = value; }
-	}
+	public Vector4 baseClipRegion = new Vector4 (0f, 0f, 300f, 200f);
 }

@@ -3,12 +3,8 @@ using UnityEngine;
 
 public class UIRoot : MonoBehaviour {
 
-	public int manualHeight = 720;
-
 	/// <summary>
-	/// Height of the screen in interface units, whatever the pixel height.
+	/// Height of the screen in interface units, whatever the pixel height (a setting of the scene).
 	/// </summary>
-	public int activeHeight {
-		get { return manualHeight; }
-	}
+	public int activeHeight = 720;
 }

@@ -3,16 +3,6 @@ using UnityEngine;
 
 public class UISprite : UIBasicSprite {
 
-	UIAtlas mAtlas;
-	string mSpriteName;
-
-	public UIAtlas atlas {
-		get { return mAtlas; }
-		set { mAtlas = value; }
-	}
-
-	public string spriteName {
-		get { return mSpriteName; }
-		set { mSpriteName = value; }
-	}
+	public UIAtlas atlas;
+	public string spriteName;
 }

@@ -6,7 +6,6 @@ public abstract class UITweener : MonoBehaviour {
 
 	public enum Style {
 		Once,
-		Loop,
 		PingPong,
 	}
 
@@ -28,20 +27,6 @@ public abstract class UITweener : MonoBehaviour {
 	Direction mDirection = Direction.Forward;
 
 	/// <summary>
-	/// Where the tween is, 0 at from and 1 at to.
-	/// </summary>
-	public float tweenFactor {
-		get { return mFactor; }
-	}
-
-	/// <summary>
-	/// Forward toward to, Reverse back toward from.
-	/// </summary>
-	public Direction direction {
-		get { return mDirection; }
-	}
-
-	/// <summary>
 	/// Advances on the game clock while enabled; a Once tween switches itself off at its end.
 	/// </summary>
 	protected void Update ()
@@ -58,11 +43,7 @@ public abstract class UITweener : MonoBehaviour {
 		float step = duration > 0f ? Time.deltaTime / duration : 1f;
 		mFactor += (int)mDirection * step;
 
-		if (style == Style.Loop) {
-			if (mFactor > 1f || mFactor < 0f) {
-				mFactor -= Mathf.Floor (mFactor);
-			}
-		} else if (style == Style.PingPong) {
+		if (style == Style.PingPong) {
 			if (mFactor > 1f) {
 				mFactor = 1f - (mFactor - Mathf.Floor (mFactor));
 				mDirection = (Direction)(-(int)mDirection);
@@ -86,7 +67,7 @@ public abstract class UITweener : MonoBehaviour {
 	/// Plays toward to (forward) or back toward from, from wherever the tween is now, from the next
 	/// frame on. A stopped tween waits its delay again.
 	/// </summary>
-	public void Play (bool forward)
+	void Play (bool forward)
 	{
 		mDirection = forward ? Direction.Forward : Direction.Reverse;
 		if (!enabled) {

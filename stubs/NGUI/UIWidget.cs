@@ -15,46 +15,22 @@ public class UIWidget : MonoBehaviour {
 		BottomRight,
 	}
 
-	Color mColor = Color.white;
-	Pivot mPivot = Pivot.Center;
-	int mWidth = 100;
-	int mHeight = 100;
-	int mDepth = 0;
-
 	/// <summary>
 	/// The whole tint; alpha lives in its a channel.
 	/// </summary>
-	public Color color {
-		get { return mColor; }
-		set { mColor = value; }
-	}
-
-	public float alpha {
-		get { return mColor.a; }
-		set { mColor.a = value; }
-	}
-
-	public int width {
-		get { return mWidth; }
-		set { mWidth = value; }
-	}
-
-	public int height {
-		get { return mHeight; }
-		set { mHeight = value; }
-	}
-
-	public int depth {
-		get { return mDepth; }
-		set { mDepth = value; }
-	}
+	public Color color = Color.white;
+	public int width = 100;
+	public int height = 100;
+	public int depth = 0;
 
 	/// <summary>
 	/// Which point of the rectangle sits on the transform's position.
 	/// </summary>
-	public Pivot pivot {
-		get { return mPivot; }
-		set { mPivot = value; }
+	public Pivot pivot = Pivot.Center;
+
+	public float alpha {
+		get { return color.a; }
+		set { color.a = value; }
 	}
 
 	/// <summary>
@@ -62,7 +38,7 @@ public class UIWidget : MonoBehaviour {
 	/// </summary>
 	public Vector2 pivotOffset {
 		get {
-			int p = (int)mPivot;
+			int p = (int)pivot;
 			float x = (p % 3) * 0.5f;
 			float y = 1f - (p / 3) * 0.5f;
 			return new Vector2 (x, y);

@@ -28,14 +28,8 @@ public class PluginScript : MonoBehaviour {
 	public event Action<string, string> InAppPrice;
 	public event Action<bool, PluginProps.InAppType, string> InAppTransaction;
 
-	/// <summary>
-	/// Index of the ad shown (0 banner, 1 square), -1 for none.
-	/// </summary>
-	private int pub = -1;
-
 	void Awake() {
 		if (instance != null && instance != this) {
-			Destroy(this);
 			Destroy(gameObject);
 			return;
 		}
@@ -47,7 +41,6 @@ public class PluginScript : MonoBehaviour {
 	/// The store is asked for the prices of the listed products.
 	/// </summary>
 	void Start() {
-		if (instance != this) return;
 		List<string> ids = new List<string>();
 		foreach (PluginProps.InApp p in listInApp) {
 			ids.Add(p.identifier);
@@ -56,7 +49,6 @@ public class PluginScript : MonoBehaviour {
 	}
 
 	void Update() {
-		if (instance != this) return;
 		Core.Deliver();
 	}
 
@@ -105,12 +97,10 @@ public class PluginScript : MonoBehaviour {
 	}
 
 	public void showPub(int id, int x, int y) {
-		pub = id;
 		Core.Print("ad shown: " + PubName(id));
 	}
 
 	public void hidePub(int id) {
-		if (pub == id) pub = -1;
 		Core.Print("ad hidden: " + PubName(id));
 	}
 

@@ -9,11 +9,7 @@ namespace MagmaPluginWrapping_PluginProps { }
 /// The cross-promotion overlay, which never opens here.
 /// </summary>
 public class FHFFC {
-	private static FHFFC instance = new FHFFC();
-
-	public static FHFFC Instance {
-		get { return instance; }
-	}
+	public static readonly FHFFC Instance = new FHFFC();
 
 	public bool mmusiaIsOpen = false;
 }

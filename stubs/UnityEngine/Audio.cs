@@ -1,12 +1,9 @@
 // Stand-in for the Unity engine (UnityEngine): audio clips and sources, timed on the game clock (no sound is made).
 namespace UnityEngine {
 
+	// A placeholder clip: every one lasts 1 s.
 	public sealed class AudioClip : Object {
-		internal float seconds = 1f;
-
-		public float length {
-			get { return seconds; }
-		}
+		public readonly float length = 1f;
 	}
 
 	public sealed class AudioSource : Behaviour {

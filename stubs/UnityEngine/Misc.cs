@@ -131,8 +131,6 @@ namespace UnityEngine {
 	}
 
 	public class Texture : Object {
-		public int width = 64;
-		public int height = 64;
 	}
 
 	public class TextAsset : Object {
@@ -141,7 +139,7 @@ namespace UnityEngine {
 
 	public sealed class Camera : Behaviour {
 		public int cullingMask = -1;
-		public float aspect = (float)Screen.width / Screen.height;
+		public float aspect;
 	}
 
 	public class Collider : Component {
@@ -153,20 +151,13 @@ namespace UnityEngine {
 		public Vector3 size = Vector3.one;
 	}
 
-	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
 	public class HeaderAttribute : Attribute {
-		public readonly string header;
-
 		public HeaderAttribute(string header) {
-			this.header = header;
 		}
 	}
 
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public sealed class RequireComponent : Attribute {
 		public Type m_Type0;
-		public Type m_Type1;
-		public Type m_Type2;
 
 		public RequireComponent(Type requiredComponent) {
 			m_Type0 = requiredComponent;

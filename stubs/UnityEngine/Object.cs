@@ -46,16 +46,14 @@ namespace UnityEngine {
 		}
 
 		public static void DontDestroyOnLoad(Object target) {
-			GameObject go = target as GameObject;
-			if (ReferenceEquals(go, null) && target is Component) go = ((Component)target).gameObject;
-			if (!ReferenceEquals(go, null)) go.keepOnLoad = true;
+			GameObject go = target is Component ? ((Component)target).gameObject : (GameObject)target;
+			go.keepOnLoad = true;
 		}
 
 		public static Object[] FindObjectsOfType(Type type) {
 			List<Object> found = new List<Object>();
 			foreach (GameObject go in Host.AllObjects()) {
 				if (!go.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(go)) found.Add(go);
 				foreach (Component c in go.components) {
 					if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
 				}
@@ -90,10 +88,6 @@ namespace UnityEngine {
 
 		public T GetComponent<T>() {
 			return go.GetComponent<T>();
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options) {
-			go.SendMessage(methodName, value, options);
 		}
 	}
 
@@ -170,7 +164,6 @@ namespace UnityEngine {
 
 		public GameObject(string name) {
 			this.name = name;
-			Host.objects.Add(this);
 			Host.roots.Add(this);
 			_transform = new Transform();
 			Attach(_transform);
@@ -227,14 +220,7 @@ namespace UnityEngine {
 
 		public Component AddComponent(Type type) {
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true)) {
-				foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 }) {
-					if (t == null) continue;
-					bool has = false;
-					foreach (Component c in components) {
-						if (t.IsInstanceOfType(c)) has = true;
-					}
-					if (!has) AddComponent(t);
-				}
+				if (components.Find(c => req.m_Type0.IsInstanceOfType(c)) == null) AddComponent(req.m_Type0);
 			}
 			Component added = (Component)Activator.CreateInstance(type, true);
 			Attach(added);
@@ -242,31 +228,15 @@ namespace UnityEngine {
 			return added;
 		}
 
-		public void SendMessage(string methodName) {
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
 		public void SendMessage(string methodName, SendMessageOptions options) {
 			SendMessage(methodName, null, options);
 		}
 
-		public void SendMessage(string methodName, object value) {
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
+		// Every caller passes DontRequireReceiver: a message nobody receives is dropped silently.
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
-			bool received = false;
-			if (activeInHierarchy) {
-				foreach (Component c in components.ToArray()) {
-					if (!(c is MonoBehaviour) || c.destroyed) continue;
-					if (Host.Find(c.GetType(), methodName, value != null) == null) continue;
-					received = true;
-					object result = Host.Call(c, methodName, value, value != null);
-					if (result is IEnumerator) ((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
-				}
-			}
-			if (!received && options == SendMessageOptions.RequireReceiver) {
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+			if (!activeInHierarchy) return;
+			foreach (Component c in components.ToArray()) {
+				if (c is MonoBehaviour && !c.destroyed) Host.Call(c, methodName, value, value != null);
 			}
 		}
 
@@ -350,10 +320,6 @@ namespace UnityEngine {
 
 		public int childCount {
 			get { return children.Count; }
-		}
-
-		public Transform GetChild(int index) {
-			return children[index];
 		}
 
 		public Transform Find(string n) {

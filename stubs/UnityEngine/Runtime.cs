@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine {
 
@@ -14,7 +13,6 @@ namespace UnityEngine {
 		public static Action<string> SceneBuilder;
 		public static bool QuitRequested;
 
-		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<GameObject> roots = new List<GameObject>();
 		internal static List<Component> components = new List<Component>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
@@ -59,8 +57,7 @@ namespace UnityEngine {
 			foreach (MonoBehaviour b in list) {
 				if (b.running && !b.destroyed && !b.started && !Doomed(b)) {
 					b.started = true;
-					IEnumerator routine = Call(b, "Start") as IEnumerator;
-					if (routine != null) b.StartCoroutine(routine);
+					Call(b, "Start");
 				}
 			}
 			while ((fixedSteps + 1) * (double)Time.fixedDeltaTime <= Time.time + 1e-6) {
@@ -135,9 +132,8 @@ namespace UnityEngine {
 		}
 
 		public static void Reset() {
-			foreach (GameObject go in objects) go.destroyed = true;
+			foreach (GameObject go in AllObjects()) go.destroyed = true;
 			foreach (Component c in components) c.destroyed = true;
-			objects.Clear();
 			roots.Clear();
 			components.Clear();
 			coroutines.Clear();
@@ -244,7 +240,6 @@ namespace UnityEngine {
 			}
 			foreach (Transform t in go.transform.children.ToArray()) Kill(t.go);
 			go.destroyed = true;
-			objects.Remove(go);
 		}
 
 		// Calls by name: a method of the component's class or a base class, public or private, with 0 or 1 argument.
@@ -342,7 +337,6 @@ namespace UnityEngine {
 			}
 			object w = co.routine.Current;
 			co.frame = frameCount;
-			if (w is IEnumerator) w = StartCoroutine(co.owner, (IEnumerator)w, null);
 			co.wait = w;
 			if (w is WaitForSeconds) co.until = Time.time + ((WaitForSeconds)w).seconds;
 			if (w is WaitForEndOfFrame) co.endFrame = endOfFrame ? frameCount + 1 : frameCount;
@@ -350,24 +344,18 @@ namespace UnityEngine {
 
 		// Copies of objects.
 
+		// Every caller copies a GameObject (with its children and components).
 		internal static Object Instantiate(Object original) {
 			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject source = original as GameObject;
-			if (original is Component) source = ((Component)original).go;
-			if (ReferenceEquals(source, null)) {
-				Object copy = (Object)RuntimeHelpers.GetUninitializedObject(original.GetType());
-				CopyFields(original, copy, typeof(object), new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
-				copy.name = original.name;
-				return copy;
-			}
+			GameObject source = (GameObject)original;
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject root = CloneTree(source, null, map);
 			root.name = source.name + "(Clone)";
 			foreach (KeyValuePair<object, object> pair in new List<KeyValuePair<object, object>>(map)) {
-				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, typeof(Component), map);
+				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
 			}
 			if (!building && root.activeInHierarchy) Wake(root);
-			return (Object)map[original];
+			return root;
 		}
 
 		static GameObject CloneTree(GameObject source, Transform parent, Dictionary<object, object> map) {
@@ -397,39 +385,31 @@ namespace UnityEngine {
 			return go;
 		}
 
-		static void CopyFields(object from, object to, Type stop, Dictionary<object, object> map) {
-			for (Type t = from.GetType(); t != null && t != stop && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(Object); t = t.BaseType) {
+		// A field that points into the copied tree points into the copy; arrays and lists are copied
+		// (their entries likewise); any other value is shared.
+		static void CopyFields(object from, object to, Dictionary<object, object> map) {
+			for (Type t = from.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(All)) {
 					if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-					f.SetValue(to, Remap(f.GetValue(from), map));
+					f.SetValue(to, Copy(f.GetValue(from), map));
 				}
 			}
 		}
 
-		static object Remap(object v, Dictionary<object, object> map) {
-			if (v == null) return null;
+		static object Copy(object v, Dictionary<object, object> map) {
 			object r;
+			if (v == null) return null;
 			if (map.TryGetValue(v, out r)) return r;
-			Type type = v.GetType();
-			if (v is Object || v is string || type.IsValueType) return v;
-			if (v is Array && ((Array)v).Rank == 1) {
-				Array a = (Array)v;
-				Array copy = Array.CreateInstance(type.GetElementType(), a.Length);
-				map[v] = copy;
-				for (int i = 0; i < a.Length; i++) copy.SetValue(Remap(a.GetValue(i), map), i);
-				return copy;
+			Array a = v as Array;
+			if (a != null && a.Rank == 1) {
+				Array c = (Array)a.Clone();
+				for (int i = 0; i < c.Length; i++) c.SetValue(Copy(c.GetValue(i), map), i);
+				return c;
 			}
-			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) {
-				IList copy = (IList)Activator.CreateInstance(type);
-				map[v] = copy;
-				foreach (object e in (IList)v) copy.Add(Remap(e, map));
-				return copy;
-			}
-			if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly == typeof(Object).Assembly && !(v is Delegate)) {
-				object copy = RuntimeHelpers.GetUninitializedObject(type);
-				map[v] = copy;
-				CopyFields(v, copy, typeof(object), map);
-				return copy;
+			if (v is IList && v.GetType().IsGenericType) {
+				IList c = (IList)Activator.CreateInstance(v.GetType());
+				foreach (object e in (IList)v) c.Add(Copy(e, map));
+				return c;
 			}
 			return v;
 		}
