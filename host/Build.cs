@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-static class B
+public static class B
 {
 	/// <summary>
 	/// A new object under parent (a root when parent is null), on the parent's layer.

@@ -117,22 +117,9 @@ public class LayoutEngineTests
 		return main;
 	}
 
+	// A sprite laid out by a PSD_Layer, as the start builds one.
 	static PSD_Layer Layer(GameObject parent, string name, float x, float y, float w, float h) {
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.layer = parent.layer;
-		UISprite s = go.AddComponent<UISprite>();
-		s.width = (int)w;
-		s.height = (int)h;
-		PSD_Layer l = go.AddComponent<PSD_Layer>();
-		l.name = name;
-		l.x = x;
-		l.y = y;
-		l.w = w;
-		l.h = h;
-		l.ui_width = (int)w;
-		l.ui_height = (int)h;
-		return l;
+		return B.Sprite(parent, name, x, y, w, h).GetComponent<PSD_Layer>();
 	}
 
 	[Fact]
