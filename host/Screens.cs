@@ -45,6 +45,7 @@ static class Screens
 		foreach (string n in new string[] { sprite + "_off", sprite + "_on" }) {
 			UISprite tmp = B.Sprite(p, "tmp_" + n, x - 20, y, 120, 60);
 			tmp.gameObject.AddComponent<ForceAlpha>();
+			tmp.GetComponent<PSD_Layer>().ignore_alpha = true;
 		}
 		B.Button(p, name, new UIWidget[] { off, on }, new UIWidget[0]);
 	}
@@ -69,10 +70,12 @@ static class Screens
 		GameObject list = B.Obj(p, "Slideshow", 300, -140);
 		list.AddComponent<Slideshow>();
 		list.AddComponent<ShopList>().private_zone = false;
-		GameObject pack = B.Obj(p, "Slideshow Pack", 300, -140);
-		pack.AddComponent<Slideshow>();
-		for (int i = 0; i < 4; i++) {
-			B.Texture(pack, "Image " + i, 480, 300);
+		if (!Scenes.amazon) {
+			GameObject pack = B.Obj(p, "Slideshow Pack", 300, -140);
+			pack.AddComponent<Slideshow>();
+			for (int i = 0; i < 4; i++) {
+				B.Texture(pack, "Image " + i, 480, 300);
+			}
 		}
 		B.Button(p, "BTN Shop Prev", "shop_btn_prev", 3, 200, 300);
 		B.Button(p, "BTN Shop Next", "shop_btn_next", 3, 840, 300);
@@ -82,6 +85,7 @@ static class Screens
 		B.Label(p, "lbl_price_left", "", 350, 480, 120, 40);
 		UISprite tmp = B.Sprite(p, "tmp_btn_buy_amazon", 440, 520, 120, 60);
 		tmp.gameObject.AddComponent<ForceAlpha>();
+		tmp.GetComponent<PSD_Layer>().ignore_alpha = true;
 		if (!Scenes.amazon) {
 			B.Button(p, "BTN Buy With Money", "shop_btn_buy_money", 3, 600, 520);
 			B.Label(p, "lbl_price_right", "", 620, 480, 120, 40);
@@ -448,7 +452,9 @@ static class Screens
 		GameObject s = B.Screen(main, "HUD", Scenes.L_HUD);
 		GameObject p = B.Panel(s);
 		B.Sprite(p, "ingame_timer_bg", 200, 10, 600, 40);
-		B.Sprite(p, "ingame_timer_bg_ref", 200, 10, 600, 40).gameObject.AddComponent<ForceAlpha>();
+		UISprite timer_ref = B.Sprite(p, "ingame_timer_bg_ref", 200, 10, 600, 40);
+		timer_ref.gameObject.AddComponent<ForceAlpha>();
+		timer_ref.GetComponent<PSD_Layer>().ignore_alpha = true;
 		B.Plain(p, "ingame_timer_bar", 600, 30).pivot = UIWidget.Pivot.Left;
 		UILabel clock = B.Obj(p, "Clock").AddComponent<UILabel>();
 		clock.width = 80;

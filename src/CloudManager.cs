@@ -113,11 +113,11 @@ public class CloudManager : MonoBehaviour {
 					// Coins are taken only when the saved purchase count is not lower than the
 					// local one. With equal counts, the higher coin total wins.
 					if (int.Parse(dataPart[1]) >= purchaseCount.val){ // compare the number of bought images
-                        Achievements.I.nb_images_bought.Value = purchaseCount.val;
 						if (int.Parse(dataPart[1]) > purchaseCount.val || (int.Parse(dataPart[1]) == purchaseCount.val && int.Parse(dataPart[2]) > Pref.I.Money.Value)){ // if number of purchase is higher or number of coins higher, save it
 							Pref.I.Money.Value = int.Parse(dataPart[2]);
 						}
 						purchaseCount.val = int.Parse(dataPart[1]);
+                        Achievements.I.nb_images_bought.Value = purchaseCount.val;
 					}
 					else{
 						

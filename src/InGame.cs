@@ -305,7 +305,6 @@ public class InGame : Stage
 			HUD.I.Pause();
 		}
 		mode.EndRound();
-		Automata.I.numberGoodJob.val++;
 
 		if (mode.two_players) {
 			Automata.I.ShowPopup(Main.goodjob_twoplayers);
@@ -314,6 +313,7 @@ public class InGame : Stage
 
 		GameObject yes = mode.increment_money > 0 ? GameObject.Find("BTN UnityAds Yes") : null;
 		if (yes != null) {
+			Automata.I.numberGoodJob.val++;
 			yes.GetComponent<BTN_popupUnityAds>().showPopup();
 		} else {
 			Automata.I.ShowPopup(Main.goodjob_classic);

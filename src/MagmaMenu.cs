@@ -747,9 +747,9 @@ public class MagmaMenu : MonoBehaviour
                 }
             };
 
-            // Only Sound changes trigger the sprite update; the click handler sets Sound last, so
-            // a single click still ends with the sprite in step.
+            // Sound and Music changes both update the sprite, so it follows whichever one a click changes.
             Pref.I.Sound.Do(onchange);
+            Pref.I.Music.OnChange += onchange;
 
             yield return 0;
         }

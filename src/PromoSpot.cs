@@ -15,11 +15,12 @@ public class PromoSpot : MonoBehaviour {
 		{ "Puzzle Game One", "details?id=com.example.puzzle1", "PuzzleOne" },
 		{ "This Game", "details?id=com.example.thisgame", "ThisGame" },
 		{ "Puzzle Game Three", "details?id=com.example.puzzle3", "PuzzleThree" },
+		{ "Puzzle Game Four", "details?id=com.example.puzzle4", "PuzzleFour" },
 	};
 	public int currentGame = 2;
 
 	/// <summary>
-	/// Number of the promo shown, which is also the clickPromo flag it belongs to (1 to 3).
+	/// Number of the promo shown (1 to 4); 2 and 3 have their own clickPromo flag, the others share clickPromo.
 	/// </summary>
 	public int PromoForSpot;
 	public string promoTitle;

@@ -81,12 +81,14 @@ public class LayoutTests
 
 	[Fact]
 	public void Job31_AmazonBuildSkipsGameServices() {
-		string o = new Start().Run("look; tap BTN Private Zone; tap BTN Achievements; look", "Menu", "GAME_STORE", "amazon");
+		string o = new Start().Run("look; tap BTN Private Zone; tap BTN Achievements; look; tap BTN Shop; look", "Menu", "GAME_STORE", "amazon");
 		Assert.Contains("screen: Private Zone", o);
 		Assert.Contains("lbl_achievement_title: Sharing", o);
 		Assert.DoesNotContain("More games", o);
 		Assert.DoesNotContain("game services sign in", o);
 		Assert.DoesNotContain("achievement unlocked", o);
+		Assert.Contains("Slideshow shows: Image 0", o);
+		Assert.DoesNotContain("Slideshow Pack", o);
 		Assert.DoesNotContain("[stderr]", o);
 	}
 

@@ -256,7 +256,8 @@ public class RoundTests
 	public void Job12_VideoYesDoublesCoinsAndTenthResultAsksRating() {
 		var s = Returning("number_good_job", 9);
 		using (var g = new Live(s, "IG")) {
-			string o = g.Do("wait 1");
+			// A round lost with nothing found has no offer, and does not count.
+			string o = g.Do("wait 61; tap BTN Retry Game; wait 1");
 			o = g.Do(Tap(Live.Drawn(o)) + "; wait 1; tap BTN UnityAds Yes");
 			Assert.Contains("[plugin] rewarded video", o);
 			Assert.Contains("popup: GoodJob Classic", o);
