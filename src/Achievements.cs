@@ -246,7 +246,7 @@ public class Achievements : MonoBehaviour
 		
 		{
 			VisualAchievement	a = MakeAchievement("tutorial", "GPGS_ACHIEVEMENT_ID_04", "Tutorial");
-			nb_differences_found.Do( (int x) => { a.percentage = x / 1f; });
+			nb_done_tuto.Do( (int x) => { a.percentage = x / 1f; });
 		}
 		
 		{

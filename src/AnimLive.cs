@@ -88,7 +88,7 @@ public class AnimLive : MonoBehaviour
 			g = copyOf.g;
 			
 			// Mirrors the copied horizontal motion so paired objects move opposite each other.
-			if( inverseCopy ) f = 1.0f - f;
+			if( inverseCopy ) f = -f;
 			
 			offset = copyOf.offset;
 			

@@ -178,15 +178,15 @@ public class Automata : MonoBehaviour
 		SetCamera(stage, true);
 		HideAlert();
 		// The previous screen is captured before current changes, so pre_code can hide it in
-		// either branch.
+		// either branch; the layer made active is the new screen's.
 		var me = current;
 		System.Action pre_code = delegate {
 			if (me != null) {
 				SetState(me, false);
 			}
-			if (current != null) {
-				active_layer = current.layer;
-				SuckLess.Get<UICamera>(current, "Camera").eventReceiverMask = 1 << (int)active_layer;
+			if (stage != null) {
+				active_layer = stage.layer;
+				SuckLess.Get<UICamera>(stage, "Camera").eventReceiverMask = 1 << (int)active_layer;
 			}
 		};
 		if (current != null) {

@@ -6,12 +6,12 @@ using Extend;
 public class ButtonSprite : MonoBehaviour {
 
 	/// <summary>
-	/// lbl_inactv uses 100 rather than 100/255, so its channels exceed 1.
+	/// Label colours per state, each channel out of 255.
 	/// </summary>
 	public Color 
 		lbl_color 			= new Color(	162/255f, 		215/255f, 			251/255f),
 		lbl_pressed 		= new Color(	255/255f, 		191/255f, 			46/255f),
-		lbl_inactv 			= new Color(	100f, 			100f, 					100),
+		lbl_inactv 			= new Color(	100/255f, 		100/255f, 			100/255f),
 		lbl_outlineColor 	= new Color(	255/255f, 		255/255f, 			255/255f),
 		lbl_outlinePressed 	= new Color(	255/255f, 		255/255f, 			255/255f),
 		lbl_outlineInactiv 	= new Color(	255/255f, 		255/255f, 			255/255f),
@@ -118,7 +118,7 @@ public class ButtonSprite : MonoBehaviour {
 	/// </summary>
 	void Update () {
 		State (state);
-		if(state < 0 || state >= ws.Length)
+		if(state < 0 || index >= ws.Length)
 			return;
 		UIWidget[] both = MakeAll();
 		Vector2 tl = both.TopLeft().Value;
@@ -216,10 +216,10 @@ public class ButtonSprite : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// The current state's widget followed by every widget in more; used for bounds.
+	/// The widget shown (ws[index]) followed by every widget in more; used for bounds.
 	/// </summary>
 	public UIWidget[] MakeAll(){
-		UIWidget mainw = this.ws[state];
+		UIWidget mainw = this.ws[index];
 		UIWidget[] once = new UIWidget[1 + more.Length];
 		once[0] = mainw;
 		for(int i=0;i<more.Length;i++) once[1 + i] = more[i];

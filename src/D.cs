@@ -207,7 +207,7 @@ public class D {
 	}
 	
 	public static bool IsTablet() {
-		// The answer is computed once; a failure counts as phone.
+		// The answer is computed once; a failure or an unknown dpi (0) counts as phone.
 		if (is_cached_IsTablet) return cached_IsTablet;
 		try {			
 			float width_in = Screen.width / Screen.dpi;
@@ -215,7 +215,7 @@ public class D {
 			double size = Mathf.Sqrt(width_in * width_in + height_in * height_in);
 			// A diagonal of 6 inches or more counts as tablet, for example 1920x1200 at 320 dpi
 			// gives about 7.1.
-			cached_IsTablet = size >= 6f;
+			cached_IsTablet = Screen.dpi > 0 && size >= 6f;
 		} catch(Exception) {
 			cached_IsTablet = false;
 		}

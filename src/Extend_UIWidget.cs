@@ -84,26 +84,19 @@ public static class Extend_UIWidget
 			return w.TopLeft ();
 		}
 
-		Vector3 local_scale = g.transform.localScale;
-
 		Vector2? vec = null;
 
 		foreach( Transform t in g.transform ) {//recursive call. 
 			Vector2? vv = t.gameObject.TopLeft ();
 			if( ! vv.HasValue ) continue;
 
-			// The first child found is taken as is, without the parent scale applied below.
 			if( ! vec.HasValue ) {
 				vec = vv;
 				continue;
 			}
 
-			// Later results are multiplied by this object's local scale before merging, so the
-			// first and the later children are compared in different units unless the scale is
-			// one.
+			// Children are merged in this object's own units, as in BottomRight.
 			Vector2 v = vv.Value;
-			v.x *= local_scale.x;
-			v.y *= local_scale.y;
 
 			Vector2 _t = vec.Value;
 			_t.x = Mathf.Min( _t.x, v.x );
@@ -117,7 +110,7 @@ public static class Extend_UIWidget
 	}
 
 	/// <summary>
-	/// Children are merged without any parent scale here, unlike TopLeft.
+	/// Children are merged without any parent scale here, as in TopLeft.
 	/// </summary>
 	public static Vector2? BottomRight (this GameObject g)
 	{

@@ -408,12 +408,11 @@ public class HUD : Stage {
 
 		for(int i=0; i<nb_targets; i++) {
 			bool new_state = i < N;
-			// Only changed entries are touched; spots are never hidden again here, only alpha set
-			// to 1.
+			// Only changed entries are touched: a found spot is shown, a reset one hidden again.
 			if(found[i] == new_state) continue;
 			found[i] = new_state;
 			var s = SuckLess.Get<UISprite>(SuckLess.RecChild(gameObject, "F"+i));
-			s.alpha = 1f;
+			s.alpha = new_state ? 1f : 0f;
 		}
 	}
 

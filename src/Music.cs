@@ -132,9 +132,9 @@ public class Music : MonoBehaviour {
 	/// </summary>
 	IEnumerator DoFade(Media.Music m, bool state, System.Func<float, float> map)
 	{
-		float start = Time.time;
 		if (state)
 			yield return new WaitForSeconds(fade_time);
+		float start = Time.time;
 		
 		// Tracks whose clip name matches none of these keep a full target of 1.
 		float musicVolume 	= 1;
@@ -160,7 +160,8 @@ public class Music : MonoBehaviour {
 			bool done = t > musicVolume;
 			if (t < 0) t = 0;
 			if (done) t = musicVolume;
-			m.source.volume = map(t);
+			// Going out, the ramp is moved down so it runs from the track's volume to 0.
+			m.source.volume = state ? map(t) : map(t) - 1 + musicVolume;
 			if (done)
 				break;
 			else

@@ -97,7 +97,7 @@ public class PSD_Import : MonoBehaviour {
 			int ii = offset + i;
 			string[] layer_info = lines [ii].Split (',');
 			int _count = layer_info.Length;
-			// Spaces and tabs are removed for the child name, but layer.name keeps the raw text.
+			// Spaces and tabs are removed for the child name, which layer.name keeps too.
 			string layer_name = layer_info [0].Replace (" ", string.Empty).Replace ("\t", string.Empty);
 			// Existing children are reused by name, so reloading updates them instead of
 			// duplicating them.
@@ -110,7 +110,7 @@ public class PSD_Import : MonoBehaviour {
 			layer.w = Parse (layer_info [4]);
 			layer.h = Parse (layer_info [5]);
 			layer.image = layer_info [_count - 1].Replace (" ", string.Empty).Replace ("\t", string.Empty);
-			layer.name = layer_info [0];
+			layer.name = layer_name;
 			layer.root = this;
 			layer.Static = Static;
 			layer.init = false;

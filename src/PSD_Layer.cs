@@ -254,7 +254,7 @@ public class PSD_Layer : MonoBehaviour {
 					if (s.atlas != root.atlas) {
 						s.atlas = root.atlas;
 					}
-				} else if (root.atlasUI.GetSprite (image) != null) {
+				} else if (root.atlasUI != null && root.atlasUI.GetSprite (image) != null) {
 					if (s.atlas != root.atlasUI) {
 						s.atlas = root.atlasUI;
 					}

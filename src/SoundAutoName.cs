@@ -4,6 +4,6 @@ public class SoundAutoName : MonoBehaviour {
 
 	void Start () {
         AudioSource a = SuckLess.Get<AudioSource>(gameObject);
-        gameObject.name = a.name;
+        gameObject.name = a.clip.name;
 	}
 }

@@ -78,6 +78,7 @@ public class Tuto_Classic : MonoBehaviour {
 
         if (Found()) {
             Pref.I.Tuto.Value = false;
+            Achievements.I.nb_done_tuto.Value++;
             Hide();
             return;
         }

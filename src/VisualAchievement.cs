@@ -107,7 +107,7 @@ public class VisualAchievement : MonoBehaviour {
                         tmpl += splitted_des[i];
                     else
                     {
-                        tmpl += " " + splitted_des[i];
+                        tmpl += (tmpl.Length > 0 ? " " : "") + splitted_des[i];
                         if (tmpl.Length > 40 && i != splitted_des.Length - 1) {
                             des += tmpl + "\n";
                             tmpl = string.Empty;

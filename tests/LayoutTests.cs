@@ -156,9 +156,20 @@ public class LayoutEngineTests
 		Assert.Equal(new Vector3(318, -284, -1), spot.localPosition);
 		Assert.Equal(88, sprite.width);
 
-		// Loading again reuses the children by name.
+		// Loading again reuses the children by name, a name written with a blank too.
 		import.Load();
 		Assert.Equal(11, contents.transform.childCount);
+		typeof(TextAsset).GetProperty("text").SetValue(import.data, import.data.text.Replace("spot_0,", "spot _0,"));
+		import.Load();
+		import.Load();
+		Assert.Equal(11, contents.transform.childCount);
+		Assert.Same(spot, contents.transform.Find("spot_0"));
+
+		// A sprite only the big atlas holds, with no UI atlas.
+		import.atlas = new GameObject("Other").AddComponent<UIAtlas>();
+		import.atlasUI = null;
+		import.Load();
+		Assert.Same(atlas, sprite.atlas);
 	}
 
 	[Fact]
@@ -212,6 +223,20 @@ public class LayoutEngineTests
 	}
 
 	[Fact]
+	public void ButtonSpriteFitsTheWidgetItShows() {
+		Fresh();
+		new GameObject("Magic").AddComponent<Magic>();
+		GameObject main = Root();
+		UIWidget[] ws = { B.Sprite(main, "no_off"), B.Sprite(main, "no_on"), B.Sprite(main, "yes_off", 300), B.Sprite(main, "yes_on", 300) };
+		ButtonSprite b = B.Button(main, "BTN Toggle", ws, new UIWidget[0]);
+		b.state_factor = 1;
+		Host.Frame();
+		Host.Frame();
+		Assert.Equal(1, ws[2].alpha);
+		Assert.Equal(ws[2].transform.localPosition.x + ws[2].width / 2f, b.transform.localPosition.x);
+	}
+
+	[Fact]
 	public void WidgetBoundsFollowPivotsAndMergeOverChildren() {
 		Fresh();
 		GameObject parent = new GameObject("Group");
@@ -237,6 +262,9 @@ public class LayoutEngineTests
 		Assert.Equal(new Vector2(150, -20), parent.BottomRight());
 		Assert.Equal(new Vector2(190, 120), parent.UISize());
 		Assert.Equal(new Vector2(190, 120), new UIWidget[] { wa, wb }.UISize());
+		// The object's own scale applies to none of its children.
+		parent.transform.localScale = new Vector3(2, 2, 1);
+		Assert.Equal(new Vector2(190, 120), parent.UISize());
 		Assert.Null(new GameObject("Empty").UISize());
 		Assert.Null(new UIWidget[0].UISize());
 	}
@@ -272,6 +300,27 @@ public class LayoutEngineTests
 		AudioPlayerEx.stopMusic(0);
 		Assert.False(b.source.isPlaying);
 
+		// New music ends a fade still running: a crossfade, a fade-out; a resume ends a fading pause.
+		Media.Music c = new Media.Music("music_ingame_1");
+		b.Play();
+		c.PlayFade(1);
+		for (int i = 0; i < 10; i++) AudioPlayerEx.FixedUpdate();
+		a.Play();
+		for (int i = 0; i < 60; i++) AudioPlayerEx.FixedUpdate();
+		Assert.True(a.source.isPlaying);
+		Assert.False(c.source.isPlaying);
+		AudioPlayerEx.stopMusic(1);
+		for (int i = 0; i < 10; i++) AudioPlayerEx.FixedUpdate();
+		AudioPlayerEx.playMusic(b, 1);
+		for (int i = 0; i < 60; i++) AudioPlayerEx.FixedUpdate();
+		Assert.True(b.source.isPlaying);
+		AudioPlayerEx.pauseMusic(1);
+		for (int i = 0; i < 10; i++) AudioPlayerEx.FixedUpdate();
+		AudioPlayerEx.resumeMusic(1);
+		for (int i = 0; i < 60; i++) AudioPlayerEx.FixedUpdate();
+		Assert.True(b.source.isPlaying);
+		Assert.Equal(1f, b.source.volume);
+
 		// Effect slots free again once their clips have ended.
 		Host.Wait(1.1f);
 		Sound late = new Sound("sfx_menu_popup");
@@ -291,6 +340,9 @@ public class LayoutEngineTests
 		Assert.False(m.isPlaying);
 		Host.Wait(0.2f);
 		Assert.True(m.isPlaying);
+		// The ramp starts with the track: about a third up 0.1 s later.
+		Assert.InRange(m.volume, 0.2f, 0.5f);
+		Host.Wait(0.3f);
 		Assert.Equal(1f, m.volume);
 
 		music.FadeOut(m);

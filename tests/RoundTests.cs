@@ -283,6 +283,7 @@ public class RoundTests
 			o = g.Do("tap " + hand.Groups[1].Value + "/" + hand.Groups[2].Value + "; wait 1");
 			Assert.DoesNotContain("tutorial hand", o);
 			Assert.Equal("0", s.Saved()["tuto"]);
+			Assert.Equal("1", s.Saved()["achievement_nb_done_tuto"]);
 			o = g.Do(Tap(spots) + "; wait 1");
 			Assert.Contains("popup: GoodJob Classic", o);
 			Assert.Contains("coins: 10", o);

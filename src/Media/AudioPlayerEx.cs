@@ -107,7 +107,7 @@ namespace Media
 		static public void playSound(AudioClipEx clip)
 		{	
 			// Sets the shared clipVolume before the slot is chosen. Clip names absent from the
-			// switch keep whatever volume the previous clip set.
+			// switch play at full volume.
 			checkAudioClip(false, clip.clip);
 
 			for (int i = 2; i < AudioPlayerEx.listAudio.Length; ++i)
@@ -132,6 +132,7 @@ namespace Media
 		/// </summary>
 		static public void checkAudioClip(bool isMusic, AudioClip clip)
 		{
+			clipVolume = 1;
 			if(isMusic){
 				switch(clip.name){
 				case "Music_ingame_1":
@@ -274,6 +275,13 @@ namespace Media
 				localClipVolume = SoundEventManager.I.findcfg(SoundsList.I.m_menu).globalMulVolume;
 				break;
 			}
+			// The new music ends any fade-out, crossfade or fading pause still running, so none of
+			// them stops, swaps or pauses it; the track a crossfade was bringing in stops.
+			AudioPlayerEx.fadeStop = false;
+			AudioPlayerEx.fade2Music = false;
+			AudioPlayerEx.fadePause = false;
+			AudioPlayerEx.listAudio[1].Stop();
+
 			// Exact comparison: any nonzero fade, even a tiny one, takes the fading path.
 			if (fade == 0)
 			{
@@ -401,6 +409,8 @@ namespace Media
 					// Resumes at volume 1, ignoring the per-clip music volume.
 					AudioPlayerEx.listAudio[0].volume = 1;
 					AudioPlayerEx.listAudio[0].Play();
+
+					AudioPlayerEx.fadePause = false;
 				}
 				else
 				{
@@ -408,6 +418,7 @@ namespace Media
 					AudioPlayerEx.timeFade = fade;
 					
 					AudioPlayerEx.fadePlay = true;
+					AudioPlayerEx.fadePause = false;
 
 					AudioPlayerEx.listAudio[0].volume = 0;
 					AudioPlayerEx.listAudio[0].Play();
