@@ -178,21 +178,21 @@ public class Achievements : MonoBehaviour
 		nb_modes_diff = new Persistant_int[3][];
 		
 		//easy
-		nb_modes_diff[0] = new Persistant_int[5]{Memory.Get("easy_achievement_nb_classic", 0),
+		nb_modes_diff[MagmaMenu.DIFF_EASY] = new Persistant_int[5]{Memory.Get("easy_achievement_nb_classic", 0),
 				Memory.Get("easy_achievement_nb_hardspot", 0),
 				Memory.Get("easy_achievement_nb_blind", 0),
 				Memory.Get("easy_achievement_nb_2players", 0),
 				Memory.Get("easy_achievement_nb_free", 0)};
 		
 		//medium
-		nb_modes_diff[1] = new Persistant_int[5]{Memory.Get("medium_achievement_nb_classic", 0),
+		nb_modes_diff[MagmaMenu.DIFF_MEDIUM] = new Persistant_int[5]{Memory.Get("medium_achievement_nb_classic", 0),
 				Memory.Get("medium_achievement_nb_hardspot", 0),
 				Memory.Get("medium_achievement_nb_blind", 0),
 				Memory.Get("medium_achievement_nb_2players", 0),
 				Memory.Get("medium_achievement_nb_free", 0)};
 		
 		//hard
-		nb_modes_diff[2] = new Persistant_int[5]{Memory.Get("hard_achievement_nb_classic", 0),
+		nb_modes_diff[MagmaMenu.DIFF_HARD] = new Persistant_int[5]{Memory.Get("hard_achievement_nb_classic", 0),
 				Memory.Get("hard_achievement_nb_hardspot", 0),
 				Memory.Get("hard_achievement_nb_blind", 0),
 				Memory.Get("hard_achievement_nb_2players", 0),

@@ -56,7 +56,7 @@ public class GoodJob : Stage
 		if(MagmaMenu.I.first_game.Value)
 		{
 			MagmaMenu.I.first_game.Value = false;
-			Main.mode.Get<ModeScreen>().mode.selection = 0;
+			Main.mode.Get<ModeScreen>().mode.selection = MagmaMenu.MODE_CLASSIC;
 		}
 
 
@@ -182,18 +182,17 @@ public class GoodJob : Stage
 				if (equality) {
 					// egalite
 					Achievements.I.nb_2players_equality.Value++;
-					// Star value 2 is used for a tie, 4 for the winner and 0 for the loser.
-					starsP1.star = starsP2.star = 2;
+					starsP1.star = starsP2.star = StarFace.OK;
 				}
               else if(p1_Wins)
 				{
-					starsP1.star = 4;
-					starsP2.star = 0;
+					starsP1.star = StarFace.WINNER;
+					starsP2.star = StarFace.LOOSER;
 
 				}
               else{
-					starsP1.star = 0;
-					starsP2.star = 4;
+					starsP1.star = StarFace.LOOSER;
+					starsP2.star = StarFace.WINNER;
                 }
 
               if (!equality) {

@@ -188,8 +188,8 @@ public class HUD : Stage {
 			// Found spots start hidden; Found raises alpha for the first N.
 			SuckLess.Get<UISprite>(l).alpha = 0;
 
-			//if Hard mode 2 player then remove the dot and take it in the bottom to use as a button
-			if(MagmaMenu.I.mode == 2)
+			//if Blind mode then remove the dot and take it in the bottom to use as a button
+			if(MagmaMenu.I.mode == MagmaMenu.MODE_BLIND)
 			{
 				StartCoroutine(DisapearMark(x));
 				l.SetActive(false);
@@ -342,7 +342,7 @@ public class HUD : Stage {
                 // clockIsPlaying is set by ClockDelay after its first sound, so extra coroutines
                 // can start in the frames before that.
                 if (!clockIsPlaying) {
-                    if (MagmaMenu.I.mode == 1)
+                    if (MagmaMenu.I.mode == MagmaMenu.MODE_FAST)
                         StartCoroutine("ClockDelay", 0.3f);
                     else
                         StartCoroutine("ClockDelay", 0.6f);
@@ -372,7 +372,7 @@ public class HUD : Stage {
 
 	bool is_fast {
 		get {
-			return MagmaMenu.I.mode == 1;
+			return MagmaMenu.I.mode == MagmaMenu.MODE_FAST;
 		}
 	}
 

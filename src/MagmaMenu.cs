@@ -378,7 +378,7 @@ public class MagmaMenu : MonoBehaviour
                     else
                     {
                         // play with default params = first game ever !
-                        difficulty = MODE_CLASSIC;
+                        difficulty = DIFF_EASY;
                         mode = MODE_FREE;
                         SetDifficultyMode();
 
