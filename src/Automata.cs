@@ -179,10 +179,10 @@ public class Automata : MonoBehaviour
 		HideAlert();
 		// The previous screen is captured before current changes, so pre_code can hide it in
 		// either branch; the layer made active is the new screen's.
-		var me = current;
+		var previous = current;
 		System.Action pre_code = delegate {
-			if (me != null) {
-				SetState(me, false);
+			if (previous != null) {
+				SetState(previous, false);
 			}
 			if (stage != null) {
 				active_layer = stage.layer;

@@ -157,15 +157,15 @@ public class CloudManager : MonoBehaviour {
 
 					break;
 				case "diff":
-					int levelID = int.Parse(dataPart[1]);
+					int modeID = int.Parse(dataPart[1]);
 					string[] difficulty = dataPart[2].Split("/".ToCharArray());
                     var mode = DDOL_Mode.Instance.GetComponent<ModeScreen>();
 
-					// Difficulties only get unlocked, never relocked. The level id indexes the
-					// mode's unlocked table directly.
+					// Difficulties only get unlocked, never relocked. The mode id indexes the
+					// unlocked table directly.
 					for(int j=0; j < difficulty.Length; ++j){
 						if (int.Parse(difficulty[j]) == 1){
-							mode.unlocked[levelID][j].Value = true;
+							mode.unlocked[modeID][j].Value = true;
 						}
 						else{}
 					}

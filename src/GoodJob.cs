@@ -208,9 +208,9 @@ public class GoodJob : Stage
 		//Progression
 		float timeLeft = HUD.I.RemainingTime();		
 		// Stores the lowest remaining time seen at the end of a round, truncated to whole seconds.
-		int bestTimeWhenAllStarsLeft = Achievements.I.worst_time_at_the_end_of_image.Value;
+		int worstTimeLeft = Achievements.I.worst_time_at_the_end_of_image.Value;
 		
-		if(timeLeft < bestTimeWhenAllStarsLeft)
+		if(timeLeft < worstTimeLeft)
 		{
 			Achievements.I.worst_time_at_the_end_of_image.Value = (int)timeLeft;
 		}

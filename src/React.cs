@@ -61,9 +61,9 @@ public class Reactive_int {
   public void Step () {
     // Progress runs from 0 to 1 over 2 seconds. With prev 100 and next 200, one second in gives
     // 150.
-    float I = (Time.time-time)/2;
-    if(I<0) I=0; if(I>1) I=1; // Mathf.Clamp
-    current = (int)(prev*(1-I) + I * next);
+    float t = (Time.time-time)/2;
+    if(t<0) t=0; if(t>1) t=1; // Mathf.Clamp
+    current = (int)(prev*(1-t) + t * next);
     // OnChange fires only when the integer value actually changes.
     if(current==prev_current) return;
     prev_current=current;

@@ -11,7 +11,7 @@ public class Screenshot : MonoBehaviour
 	void Start()
 	{
 		// Runs the capture loop automatically on start after a two-second delay.
-		StartCoroutine(Evbetec());
+		StartCoroutine(CaptureAll());
 	}
 
 	void Update()
@@ -22,7 +22,7 @@ public class Screenshot : MonoBehaviour
 		Application.CaptureScreenshot(filename, 1);
 	}
 
-	IEnumerator Evbetec()
+	IEnumerator CaptureAll()
 	{
 		// Each entry pairs names, heights and widths by index; the three arrays must stay the same
 		// length.

@@ -294,8 +294,8 @@ public class Shop : MonoBehaviour {
     if(spr) spr.state = 0;
   }
 
-  Slideshow xs1;
-  Slideshow xs2;
+  Slideshow images_slideshow;
+  Slideshow pack_slideshow;
   ButtonSprite buy_money;
   ButtonSprite buy_pack;
 
@@ -308,18 +308,18 @@ public class Shop : MonoBehaviour {
   void Update(){
     VisualTabRender();
 
-    if(xs1==null) xs1 = SuckLess.Find<Slideshow>(Main.shop,"Slideshow");
+    if(images_slideshow==null) images_slideshow = SuckLess.Find<Slideshow>(Main.shop,"Slideshow");
     if(!CheckAmazon.is_Amazon)
-        if(xs2==null) xs2 = SuckLess.Find<Slideshow>(Main.shop,"Slideshow Pack");
+        if(pack_slideshow==null) pack_slideshow = SuckLess.Find<Slideshow>(Main.shop,"Slideshow Pack");
 
     if(tab==0) {
-      shop_list = xs1;
-        xs1.Visible(true);
+      shop_list = images_slideshow;
+        images_slideshow.Visible(true);
         if(!CheckAmazon.is_Amazon)
-            xs2.Visible(false);
+            pack_slideshow.Visible(false);
     }
     else if(tab==1) {
-      shop_list = xs2;
+      shop_list = pack_slideshow;
     }
 
     if(!shop_list) return;
@@ -332,20 +332,20 @@ public class Shop : MonoBehaviour {
       count=0;
       
       if(!CheckAmazon.is_Amazon)
-        xs2.Visible(false);
-      xs1.Visible(false);
+        pack_slideshow.Visible(false);
+      images_slideshow.Visible(false);
     }
     else if(tab==0) {
       if(!CheckAmazon.is_Amazon)
-          xs2.Visible(false);
+          pack_slideshow.Visible(false);
       
-      xs1.Visible(true);
+      images_slideshow.Visible(true);
     }
     else if(tab==1) {
-      xs1.Visible(false);
+      images_slideshow.Visible(false);
       
       if(!CheckAmazon.is_Amazon)
-          xs2.Visible(true);
+          pack_slideshow.Visible(true);
     }
     
     shop_next= SuckLess.Find<ButtonSprite>(this, "BTN Shop Next");
@@ -380,7 +380,7 @@ public class Shop : MonoBehaviour {
     }
 
     {
-      PSD_Layer a = SuckLess.Find<PSD_Layer>(this, "lbl_price_left");
+      PSD_Layer price_left = SuckLess.Find<PSD_Layer>(this, "lbl_price_left");
             if(CheckAmazon.is_Amazon==false) {
             lbl_money= SuckLess.Find<PSD_Layer>(this, "lbl_price_right");
             lbl_money_pack= SuckLess.Find<PSD_Layer>(this, "lbl_price_pack");
@@ -388,7 +388,7 @@ public class Shop : MonoBehaviour {
 
       bool ok = count>0;
 
-      a.is_visible = (tab==0 && ok);
+      price_left.is_visible = (tab==0 && ok);
       
       if(CheckAmazon.is_Amazon==false) {
         if(lbl_money)
@@ -406,11 +406,11 @@ public class Shop : MonoBehaviour {
         // Skips pricing while the current index is outside the children, which happens while a
         // list is being rebuilt.
         if(index >= 0 && index < slideshow.children.Count) {
-            Transform transform = slideshow.children[slideshow.current];
-            if(transform == null)
+            Transform slide = slideshow.children[slideshow.current];
+            if(slide == null)
                 return;
             
-            HasIndex h = SuckLess.Get<HasIndex>(transform.gameObject);
+            HasIndex h = SuckLess.Get<HasIndex>(slide.gameObject);
             int i = h.index;
             Loader.Level level = Loader.I.levels[i];
             price = level.price;
@@ -424,11 +424,11 @@ public class Shop : MonoBehaviour {
         if(lbl_money_pack) SuckLess.Get<UILabel>(lbl_money_pack.gameObject).text = price;
     }
 
-      PSD_Layer o = SuckLess.Find<PSD_Layer>(this,"shop_icn_coin");
-      o.is_visible = (tab==0 && count>0);
+      PSD_Layer coin_icon = SuckLess.Find<PSD_Layer>(this,"shop_icn_coin");
+      coin_icon.is_visible = (tab==0 && count>0);
 
-      PSD_Layer o2 = SuckLess.Find<PSD_Layer>(this,"lbl_comingsoon");
-      o2.is_visible = (count==0);
+      PSD_Layer coming_soon = SuckLess.Find<PSD_Layer>(this,"lbl_comingsoon");
+      coming_soon.is_visible = (count==0);
     
     // Stat
     SuckLess.Get<PSD_Layer>(lbl_image_ident.gameObject).is_visible=count>0;
@@ -436,7 +436,7 @@ public class Shop : MonoBehaviour {
     if(tab==0)
     lbl_image_ident.text = ((slideshow.current+1)+" / "+count);
     else if(slideshowPack.current == 0){
-      int all = xs1.children.Count;
+      int all = images_slideshow.children.Count;
       string imag = all==1?TextManager.translate["image"]:TextManager.translate["images"];
       lbl_image_ident.text = all+" "+imag;
       

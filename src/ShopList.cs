@@ -28,18 +28,16 @@ public class ShopList : MonoBehaviour {
       return;
     should_refresh = false;
 
-    int _i = 0;
     // Old children are destroyed and the list is loaded again from scratch.
     foreach (Transform child in this.transform) {
       Destroy (child.gameObject);
-      _i++;
     }
 
     Load ();
 
-    Slideshow X = this.gameObject.GetComponent<Slideshow>();
-    if (X != null)
-      X.Refresh();
+    Slideshow slideshow = this.gameObject.GetComponent<Slideshow>();
+    if (slideshow != null)
+      slideshow.Refresh();
   }
 
   public int Count {
@@ -50,19 +48,19 @@ public class ShopList : MonoBehaviour {
   /// Two passes over the levels: the first sizes the array and the second fills it in level order.
   /// </summary>
   void Load () {
-    int X = 0;
-    foreach (Loader.Level _l in Loader.I.levels) {
-      if (_l.available.Value == private_zone)
-        X++;
+    int count = 0;
+    foreach (Loader.Level level in Loader.I.levels) {
+      if (level.available.Value == private_zone)
+        count++;
     }
 
     int _n = 0;
 
-    textures = new Texture[X];
+    textures = new Texture[count];
     _n = 0;
-    foreach (Loader.Level _l in Loader.I.levels) {
-      if (_l.available.Value == private_zone) {
-        textures [_n] = _l.background;
+    foreach (Loader.Level level in Loader.I.levels) {
+      if (level.available.Value == private_zone) {
+        textures [_n] = level.background;
         _n++;
       }
     }
@@ -70,20 +68,20 @@ public class ShopList : MonoBehaviour {
     _n = 0;
     int _j = 0;
     foreach (Texture tex in textures) {
-      UITexture _TU = SuckLess.Add<UITexture>(new GameObject ("Image " + _n));
-      _TU.gameObject.layer = this.gameObject.layer;
-      _TU.mainTexture = tex;
+      UITexture image = SuckLess.Add<UITexture>(new GameObject ("Image " + _n));
+      image.gameObject.layer = this.gameObject.layer;
+      image.mainTexture = tex;
       // Shows only a horizontal band of each texture: 50% of its height, starting 35% up from the
       // bottom.
-      _TU.uvRect = new Rect(0,0.35f,1,0.50f);
-      _TU.pivot = UIWidget.Pivot.TopLeft;
+      image.uvRect = new Rect(0,0.35f,1,0.50f);
+      image.pivot = UIWidget.Pivot.TopLeft;
 
       while (Loader.I.levels [_j].available.Value != private_zone) _j++;
-      HasIndex he = SuckLess.Add<HasIndex>(_TU.gameObject);
-      Loader.Level lel = Loader.I.levels [_j];
-      he.index = lel.index;
+      HasIndex has_index = SuckLess.Add<HasIndex>(image.gameObject);
+      Loader.Level level = Loader.I.levels [_j];
+      has_index.index = level.index;
       _j++;
-      _TU.transform.parent = transform;
+      image.transform.parent = transform;
       _n++;
     }
   }

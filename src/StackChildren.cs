@@ -30,7 +30,7 @@ public class StackChildren : MonoBehaviour {
 
             GameObject c = child.gameObject;
 
-            Vector2? tl__ = c.TopLeft();
+            Vector2? topLeft = c.TopLeft();
             Vector2? size = c.UISize(false);
 
             if (size == null) {
@@ -47,7 +47,7 @@ public class StackChildren : MonoBehaviour {
 
             i++;
 
-            Vector2 tl = (Vector2) (tl__ != null ? tl__ : Vector2.zero);
+            Vector2 tl = (Vector2) (topLeft != null ? topLeft : Vector2.zero);
             float x = tl.x;
 
             if (x < minX) minX = x;
@@ -55,17 +55,17 @@ public class StackChildren : MonoBehaviour {
             if (S.x > maxX) maxX = S.x;
         }
 
-        Vector3 center = box.size;
-        Vector3 scale = box.center;
+        Vector3 boxSize = box.size;
+        Vector3 boxCenter = box.center;
 
-        center.x = maxX;
-        center.y = currentY;
+        boxSize.x = maxX;
+        boxSize.y = currentY;
 
-        scale.x = minX + maxX / 2;
-        scale.y = currentY / 2;
+        boxCenter.x = minX + maxX / 2;
+        boxCenter.y = currentY / 2;
 
-        box.size = center;
-        box.center = scale;
+        box.size = boxSize;
+        box.center = boxCenter;
 
         drag.restrictWithinPanel = true;
     }
