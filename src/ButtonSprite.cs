@@ -123,7 +123,7 @@ public class ButtonSprite : MonoBehaviour {
 		UIWidget[] both = MakeAll();
 		Vector2 tl = both.TopLeft().Value;
 		Vector2 br = both.BottomRight().Value;
-		Vector3 size = (Vector3)both.UISize(debug).Value;
+		Vector3 size = both.UISize(debug).Value;
 		if(debug) Debug.Log (name+".size: "+size);
 		BoxCollider c = this.gameObject.Get<BoxCollider>();
 		if(size != c.size){
@@ -132,7 +132,7 @@ public class ButtonSprite : MonoBehaviour {
 		if(c.center != Vector3.zero){
 			c.center = Vector3.zero;
 		}
-		Vector3 v = (Vector3)(0.5f * (tl + br));
+		Vector3 v = 0.5f * (tl + br);
 		if(this.transform.localPosition != v){
 			this.transform.localPosition = v;
 		}

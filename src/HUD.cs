@@ -126,8 +126,7 @@ public class HUD : Stage {
 	public void MakeMarks(int nb) {
 		nb_targets = nb;
 
-		var p = marks_root;
-		foreach(Transform child in p.transform) {
+		foreach(Transform child in marks_root.transform) {
 			GameObject.Destroy(child.gameObject);
 		}
 
@@ -138,14 +137,11 @@ public class HUD : Stage {
 		}
 
 		var tmp = SuckLess.RecChild(gameObject, "ingame_spot_blue_on");
-		var m = SuckLess.RecChild(gameObject, "ingame_spot_bg");
+		var ref_go = SuckLess.RecChild(gameObject, "ingame_spot_bg");
 		var t = SuckLess.RecChild(gameObject, "ingame_timer_bg");
 
-		var ref_go = m;
 		var ref_s = ref_go.transform.localPosition;
-		int ref_width = SuckLess.Get<UISprite>(m).width;
-
-		GameObject tmp_go = tmp;
+		int ref_width = SuckLess.Get<UISprite>(ref_go).width;
 
 		int tm_width = SuckLess.Get<UISprite>(t).width;
 
@@ -167,24 +163,23 @@ public class HUD : Stage {
 			var x = GameObject.Instantiate(ref_go) as GameObject;
 			x.name = "M"+j;
 			GameObject.Destroy(SuckLess.Get<PSD_Layer>(x));
-			x.transform.parent = p.transform;
+			x.transform.parent = marks_root.transform;
 			x.transform.localScale = localScale;
 			// Spreads markers evenly from ref_s to ref_end_pos. With nb of 1 this divides by zero
 			// and the position is not a number.
 			var new_pos = Vector3.Lerp(ref_s, ref_end_pos, i*1f/(nb-1));
 			x.transform.localPosition = new_pos;
 
-			var ps = new_pos;
 			var s = SuckLess.Get<UISprite>(x);
 			s.alpha = 1;
 
-			var l = GameObject.Instantiate(tmp_go) as GameObject;
+			var l = GameObject.Instantiate(tmp) as GameObject;
 			GameObject.Destroy(SuckLess.Get<PSD_Layer>(l));
 			l.name = "F"+j;
-			l.transform.parent = p.transform;
+			l.transform.parent = marks_root.transform;
 			l.transform.localScale = localScale;
 
-			l.transform.localPosition = ps - lbl_pos;
+			l.transform.localPosition = new_pos - lbl_pos;
 			// Found spots start hidden; Found raises alpha for the first N.
 			SuckLess.Get<UISprite>(l).alpha = 0;
 
@@ -305,7 +300,7 @@ public class HUD : Stage {
         if(isWinning) {
 			// A zero mask makes this UI camera ignore all clicks while a pause or end-of-round
 			// popup is up; otherwise only this object's layer receives events.
-			c.eventReceiverMask = (LayerMask)0;
+			c.eventReceiverMask = 0;
         } else {
 			c.eventReceiverMask = 1 << gameObject.layer;
 		}

@@ -89,8 +89,7 @@ public class InAppManager : MonoBehaviour {
 
 		if (CheckAmazon.is_Amazon) return;
 
-		string id_track = id;
-		D.track ("InApp/tryBuy/" + id_track);
+		D.track ("InApp/tryBuy/" + id);
 
 		string title, desc;
 		// The full pack and single images use different popup texts.
@@ -103,7 +102,7 @@ public class InAppManager : MonoBehaviour {
 		}
 
         //Show in app popup confirmation
-        PluginScript.Instance.showBuyFeature(id_track, title, desc, "Try buy - " + id_track);
+        PluginScript.Instance.showBuyFeature(id, title, desc, "Try buy - " + id);
     }
 	
 	public static string string_of_bool(bool b) {

@@ -254,7 +254,7 @@ public class MyEventHandler : AndroidPlugin.EventHandler
         if (data.verified == PluginScript.Instance.testInapp)
             return;
 
-        var transType = (PluginProps.InAppType)(data.purchaseState == "0" ?
+        var transType = (data.purchaseState == "0" ?
                                                 PluginProps.InAppType.InAppBuyed :
                                                 data.purchaseState == "2" ?
                                                 PluginProps.InAppType.InAppRefound :

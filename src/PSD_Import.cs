@@ -83,8 +83,7 @@ public class PSD_Import : MonoBehaviour {
 		string[] infos = lines [0].Split (',');
 
 
-		Vector2 vec = new Vector2 (Parse (infos [0]), Parse (infos [1]));
-		size = vec;
+		size = new Vector2 (Parse (infos [0]), Parse (infos [1]));
 
 		int layer_count = Parse (lines [1]);
 		int offset = 4;
@@ -94,9 +93,7 @@ public class PSD_Import : MonoBehaviour {
 		}
 
 		for (int i = 0; i < layer_count; i++) {
-			int ii = offset + i;
-			string[] layer_info = lines [ii].Split (',');
-			int _count = layer_info.Length;
+			string[] layer_info = lines [offset + i].Split (',');
 			// Spaces and tabs are removed for the child name, which layer.name keeps too.
 			string layer_name = layer_info [0].Replace (" ", string.Empty).Replace ("\t", string.Empty);
 			// Existing children are reused by name, so reloading updates them instead of
@@ -109,7 +106,7 @@ public class PSD_Import : MonoBehaviour {
 			layer.y = Parse (layer_info [3]);
 			layer.w = Parse (layer_info [4]);
 			layer.h = Parse (layer_info [5]);
-			layer.image = layer_info [_count - 1].Replace (" ", string.Empty).Replace ("\t", string.Empty);
+			layer.image = layer_info [layer_info.Length - 1].Replace (" ", string.Empty).Replace ("\t", string.Empty);
 			layer.name = layer_name;
 			layer.root = this;
 			layer.Static = Static;

@@ -124,25 +124,21 @@ public class PrivateZone : Stage {
     if(btnspr_achievs==null)
       btnspr_achievs = SuckLess.Get<ButtonSprite>(SuckLess.RecChild(gameObject,"BTN Achievements"));
 
-    ButtonSprite my = btnspr_myImages;
-    ButtonSprite a = btnspr_achievs;
-      
     // Only the active tab is forced to state 1; the other tab is set to 0 only by ShowTab.
     if(visibleImages)
-      my.state=1;
+      btnspr_myImages.state=1;
     else
-      a.state=1;
+      btnspr_achievs.state=1;
 
 
     // Level Stats
     if(panelMyImages==null)
       panelMyImages = SuckLess.Find<Slideshow>(gameObject,"Panel My Images");
-    Slideshow xs = panelMyImages;
 
     // Returns early while the slideshow has no valid current child, so the labels keep their last
     // values.
-    if(!xs.children.Contains(xs.current))return;
-    Transform t = xs.children[xs.current];
+    if(!panelMyImages.children.Contains(panelMyImages.current))return;
+    Transform t = panelMyImages.children[panelMyImages.current];
     if(!t)return;
     int levelIndex = SuckLess.Get<HasIndex>(t.gameObject).index;
     Loader.Level level = Loader.I.levels[levelIndex];

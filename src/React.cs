@@ -39,8 +39,7 @@ public class Reactive_int {
 
   public Reactive_int(Persistant_int pi) {
     p = pi;
-    Reactive_int me = this;
-    p.Do(delegate(int x) {me.NextValue(x);});
+    p.Do(delegate(int x) {NextValue(x);});
     React.I.Add(this);
   }
 
@@ -68,6 +67,6 @@ public class Reactive_int {
     if(current==prev_current) return;
     prev_current=current;
     if(OnChange!=null)
-      OnChange((float)current);
+      OnChange(current);
   }
 }

@@ -101,6 +101,6 @@ public class Screenshot : MonoBehaviour
 		Debug.Log("Screenshot at " + filename);
 		// Supersampling factor scales the 800-wide window up to the target; example 2560 wide
 		// gives ceil(3.2)=4, so the file is 3200 wide, not exactly the target.
-		Application.CaptureScreenshot(filename, (int) Mathf.Ceil((float)width /(float) max_width ));
+		Application.CaptureScreenshot(filename, (int) Mathf.Ceil((float)width / max_width ));
 	}
 }

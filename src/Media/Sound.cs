@@ -79,7 +79,7 @@ namespace Media
 		}
 		public override void Stop()
 		{
-			AudioPlayerEx.stopMusic((AudioClipEx)this);
+			AudioPlayerEx.stopMusic(this);
 		}
 
 		public void PlayFade(float pFade)
