@@ -10,7 +10,7 @@ using Xunit;
 public class LayoutTests
 {
 	[Fact]
-	public void Job25_RoundPicturesAreBuiltFromTheirLayout() {
+	public void RoundPicturesAreBuiltFromTheirLayout() {
 		string o = new Start().Run("look; tap Picture Left/spot_9; tap Picture Right/spot_0", "IG");
 		Assert.Matches("Picture Left draws: spot_", o);
 		Assert.Matches("Picture Right draws: spot_", o);
@@ -21,7 +21,7 @@ public class LayoutTests
 	}
 
 	[Fact]
-	public void Job26_ScreensUseTheirLayoutComponents() {
+	public void ScreensUseTheirLayoutComponents() {
 		var s = new Start();
 		s.Save("first_game_ever", 0);
 		string o = s.Run("tap BTN Settings; look; tap BTN Sound; look; key Escape; wait 1; tap BTN Play; tap BTN Blind; look");
@@ -35,7 +35,7 @@ public class LayoutTests
 	}
 
 	[Fact]
-	public void Job27_MusicSwitchesAfterHalfASecondAndSoundsFollowTheSetting() {
+	public void MusicSwitchesAfterHalfASecondAndSoundsFollowTheSetting() {
 		var s = new Start();
 		s.Save("first_game_ever", 0);
 		string[] looks = Looks(s.Run("look; tap BTN Settings; look; tap BTN Sound; key Escape; wait 1; tap BTN Play; look; tap BTN Go Play; wait 0.3; look; wait 1; look"));
@@ -49,7 +49,7 @@ public class LayoutTests
 	}
 
 	[Fact]
-	public void Job28_CoinsEaseToTheirNewValueAndSurviveARestart() {
+	public void CoinsEaseToTheirNewValueAndSurviveARestart() {
 		var s = new Start();
 		s.Save("money", 2800);
 		string o = s.Run("tap BTN Shop; wait 1; tap BTN Buy With Coins; wait 1; look; tap BTN Buy With Coins; look; wait 2.1; look");
@@ -64,7 +64,7 @@ public class LayoutTests
 	}
 
 	[Fact]
-	public void Job29_ScreenshotToolWritesEachResolutionAndLevel() {
+	public void ScreenshotToolWritesEachResolutionAndLevel() {
 		var s = new Start();
 		string o = s.Run("wait 85", "IG Screenshot");
 		string dir = Path.Combine(Path.GetDirectoryName(s.Prefs), "__Screenshots", "en");
@@ -80,7 +80,7 @@ public class LayoutTests
 	}
 
 	[Fact]
-	public void Job31_AmazonBuildSkipsGameServices() {
+	public void AmazonBuildSkipsGameServices() {
 		string o = new Start().Run("look; tap BTN Private Zone; tap BTN Achievements; look; tap BTN Shop; look", "Menu", "GAME_STORE", "amazon");
 		Assert.Contains("screen: Private Zone", o);
 		Assert.Contains("lbl_achievement_title: Sharing", o);

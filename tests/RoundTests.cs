@@ -74,7 +74,7 @@ public class RoundTests
 	}
 
 	[Fact]
-	public void Job05_ModeAndDifficultyChosenRememberedAndPlayed() {
+	public void ModeAndDifficultyChosenRememberedAndPlayed() {
 		var s = Returning("unlocked_1_1", 1);
 		string o = s.Run("tap BTN Play; tap BTN Fast; tap BTN Hard; tap BTN Medium; look; tap BTN Go Play; wait 1; look");
 		string mode = o.Substring(0, o.IndexOf("[plugin] track /Mode"));
@@ -95,7 +95,7 @@ public class RoundTests
 	}
 
 	[Fact]
-	public void Job06_RoundFindsMissesAndIsWon() {
+	public void RoundFindsMissesAndIsWon() {
 		var s = Returning();
 		using (var g = new Live(s, "IG")) {
 			string o = g.Do("wait 1");
@@ -118,7 +118,7 @@ public class RoundTests
 	}
 
 	[Fact]
-	public void Job06_ClockRunsOutWithTicTacAndGong() {
+	public void ClockRunsOutWithTicTacAndGong() {
 		var s = Returning();
 		string o = s.Run("wait 52; look; wait 6; look", "IG");
 		int last = o.LastIndexOf("screen: ");
@@ -135,7 +135,7 @@ public class RoundTests
 	}
 
 	[Fact]
-	public void Job07_HintsUsedWaitedForAndRefilled() {
+	public void HintsUsedWaitedForAndRefilled() {
 		var s = Returning("helpers", 0, "last_hint_used", (int)Minute() - 50);
 		string o = s.Run("wait 1; tap BTN Help; look", "IG");
 		Assert.Matches("alert: No hints left. New hints in (9|10) minutes.", o);
@@ -162,7 +162,7 @@ public class RoundTests
 	}
 
 	[Fact]
-	public void Job08_PauseHoldsClockHidesPictureAndLeads() {
+	public void PauseHoldsClockHidesPictureAndLeads() {
 		var s = Returning();
 		string o = s.Run("look; tap BTN Pause; wait 5; look; tap Picture Left; tap BTN Continue; wait 1.5; look; "
 			+ "key Escape; wait 1; tap BTN New Game; wait 1; look; key p; wait 1; tap BTN Home; wait 1; look", "IG");
@@ -180,7 +180,7 @@ public class RoundTests
 	}
 
 	[Fact]
-	public void Job09_BlindHasStopWhichEndsTheRound() {
+	public void BlindHasStopWhichEndsTheRound() {
 		var s = Returning("Choose Mode", 2);
 		using (var g = new Live(s, "Menu")) {
 			string o = g.Do("tap BTN Play; wait 1; tap BTN Go Play; wait 1");
@@ -199,7 +199,7 @@ public class RoundTests
 	}
 
 	[Fact]
-	public void Job10_TwoPlayersCountEachSideAndKeepTotals() {
+	public void TwoPlayersCountEachSideAndKeepTotals() {
 		var s = Returning("Choose Mode", 3);
 		using (var g = new Live(s, "Main")) {
 			string o = g.Do("tap BTN Play; wait 1; tap BTN Go Play; wait 1");
@@ -227,7 +227,7 @@ public class RoundTests
 	}
 
 	[Fact]
-	public void Job11_ResultRetryReplaysThePictureAndShopLeaves() {
+	public void ResultRetryReplaysThePictureAndShopLeaves() {
 		var s = Returning("money", 830);
 		using (var g = new Live(s, "Menu")) {
 			string o = g.Do("tap BTN Play; wait 1; tap BTN Go Play; wait 1");
@@ -253,7 +253,7 @@ public class RoundTests
 	}
 
 	[Fact]
-	public void Job12_VideoYesDoublesCoinsAndTenthResultAsksRating() {
+	public void VideoYesDoublesCoinsAndTenthResultAsksRating() {
 		var s = Returning("number_good_job", 9);
 		using (var g = new Live(s, "IG")) {
 			// A round lost with nothing found has no offer, and does not count.
@@ -271,7 +271,7 @@ public class RoundTests
 	}
 
 	[Fact]
-	public void Job30_TutorialHandShowsTheFirstGameInFreeMode() {
+	public void TutorialHandShowsTheFirstGameInFreeMode() {
 		var s = new Start();
 		using (var g = new Live(s, "Menu")) {
 			string o = g.Do("tap BTN Play; wait 1");
