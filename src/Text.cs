@@ -59,8 +59,6 @@ public class Text : MonoBehaviour
 		Vector3 target = Extend_Math.ScaleBy(size, relativeSize);
 		float min = Mathf.Min(target.x, target.y);
 		float max = Mathf.Max(target.x, target.y);
-		float r1 = max / min;
-		r1 = Mathf.Min(r1, 1.1f);
 		
 		// A positive max_ratio caps the scale.
 		if (max_ratio > 0) {

@@ -90,10 +90,6 @@ public class Tuto_Classic : MonoBehaviour {
         float a = 0.5f * (1 + Mathf.Sin(Time.time * 1.5f));
         float alpha = s.alpha = 1 - 0.5f * a;
 
-        Vector3 v = pointer.transform.localScale;
-        v.x *= s.width;
-        v.y *= s.height;
-
         if (pointer.GetComponent<TweenPosition>().from != found.transform.localPosition)
         {
             HandTargetMove.localPosition = initTweenTo + found.transform.localPosition;
