@@ -457,7 +457,7 @@ public class Shop : MonoBehaviour {
 
     int BASE_REWARD_PER_LEVEL = 8;
     int MAX_QUESTIONS_PER_ROUND = 60;
-    int NUMBER_SPOT_PER_LEVEL = 10;
+    int NUMBER_SPOT_PER_LEVEL = Loader.NB_SPOTS;
     int INGAME_MAX_TIME = 60;
     int LEVEL_COST_FACTOR = 2;
     
