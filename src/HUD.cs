@@ -258,12 +258,12 @@ public class HUD : Stage {
 	}
 
     void Update() {
-		var gendate = System.DateTime.Now.Ticks / 600000000;
+		var time_now = System.DateTime.Now.Ticks / 600000000;
 		// Once more than 55 minutes pass since the stored minute, both hints come back and the
 		// stored minute is reset to now, so a refill happens at most once per such span.
-		if(gendate - lastHintUsed.Value > 55)
+		if(time_now - lastHintUsed.Value > 55)
 		{
-			lastHintUsed.Value = (int)gendate;
+			lastHintUsed.Value = (int)time_now;
 			helpers.Value = 2;
 		}
 		// Hint refill above runs even before a round has a timer; everything below needs one.
@@ -295,14 +295,12 @@ public class HUD : Stage {
 		if(gameObject_UICamera == null)
 			gameObject_UICamera = SuckLess.Get<UICamera>(gameObject, "Camera");
 
-		var c = gameObject_UICamera;
-		
         if(isWinning) {
 			// A zero mask makes this UI camera ignore all clicks while a pause or end-of-round
 			// popup is up; otherwise only this object's layer receives events.
-			c.eventReceiverMask = 0;
+			gameObject_UICamera.eventReceiverMask = 0;
         } else {
-			c.eventReceiverMask = 1 << gameObject.layer;
+			gameObject_UICamera.eventReceiverMask = 1 << gameObject.layer;
 		}
 
 		if(lbl_help_quantity == null) {
